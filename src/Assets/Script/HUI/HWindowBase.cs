@@ -422,7 +422,7 @@ public class HWindowBase : MonoBehaviour, IUISubject {
         foreach (string key in childPanel.Keys)
         {
             //如果当前panel的 dislpaymode 不为 Local 则跳出 不执行默认显示
-            if (childPanel[key].displayType != DisplayMode.Local)
+            if (childPanel[key].displayType != PanelDisplayType.DefaultDisplay)
                 continue;
             else
                 childPanel[key].Display();

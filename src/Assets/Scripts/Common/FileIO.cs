@@ -228,7 +228,7 @@ public class FileIO
 
     public void SaveFile(String fileName, byte[] data)
     {
-        FileStream fs = new FileStream(filePath + fileName, FileMode.Truncate, FileAccess.ReadWrite);
+        FileStream fs = new FileStream(filePath + fileName, FileMode.Create, FileAccess.ReadWrite);
         fs.Write(data, 0, data.Length);
         fs.Flush();
         fs.Close();

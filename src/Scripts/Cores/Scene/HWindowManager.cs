@@ -39,7 +39,7 @@ public class HWindowManager
     public void RefirshActiveWindow() {
         foreach (string key in DataMap[SceneManager.GetActiveScene().name].windowMap.Keys)
         {
-            if (DataMap[SceneManager.GetActiveScene().name].windowMap[key].windowStatus == HWindowStatus.Display)
+            if (DataMap[SceneManager.GetActiveScene().name].windowMap[key].windowStatus == WindowStatus.Display)
             {
                 DataMap[SceneManager.GetActiveScene().name].windowMap[key].DoRefresh();
             }
@@ -187,7 +187,7 @@ public class HWindowManager
                 while (DataMap[SceneManager.GetActiveScene().name].windowStack.Count > 0)
                 {
                     HWindowBase win = DataMap[SceneManager.GetActiveScene().name].windowStack.Pop();
-                    if (win.displayType != DisplayMode.Base && win.windowStatus == HWindowStatus.Display)
+                    if (win.displayType != DisplayMode.Base && win.windowStatus == WindowStatus.Display)
                     {
                         Debug.Log("huishou" + win.name);
                         win.Finish();

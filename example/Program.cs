@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The host's part, as Unity would play it: a new install (empty persistent data folder), the scene built, then frames
+/// on the player loop with taps as a player would, printing what the game logs (and where the dog is) until game over.
+/// </summary>
+static class Program
+{
+    static int Main()
+    {
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "dogjump-example", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Application.persistentDataPath);
+        GameScene.Build();
+
+        Platform last = null;
+        bool over = GameScene.Play(2000, () =>
+        {
+            Platform current = PlatformManager.Instance.currentPlatform;
+            if (current != last)
+            {
+                last = current;
+                UIPanelGame panel = HWindowManager.Instance.GetWindow("Canvas_Controller").GetChildPanel<UIPanelGame>();
+                Console.WriteLine("[{0:F2}s] dog on {1} ({2}): score {3} {4}, level {5}", Time.time, current.name,
+                    GameController.Instance.isJump ? "may jump" : "moves on",
+                    panel.scoreText.text, panel.gainText.text, panel.levelText.text);
+            }
+        });
+        Console.WriteLine(over
+            ? string.Format("[{0:F2}s] game over on {1}, score {2}, deaths {3}", Time.time, last.name, DataManager.Insatance.GetScore(), DataManager.Insatance.GetMateValue("Dead"))
+            : "the run did not end");
+        return over ? 0 : 1;
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 游戏模式
+/// </summary>
+public enum GameMode
+{
+    Endless,
+}
