@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -17,6 +18,12 @@ static class TestScene
         SceneManager.LoadScene(scene);
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "dogjump-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Application.persistentDataPath);
+        // the saved data, the text tables and the sound switch start anew, as in a fresh install
+        typeof(DataManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(ChartManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ChartManager.uITexts.Clear();
+        AudioManager.audioStauts = true;
+        Application.systemLanguage = SystemLanguage.English;
     }
 
     public static void Frames(int count, float deltaTime = 0.02f)
