@@ -1,17 +1,15 @@
 using System;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The host's part, as Unity would play it: a new install (empty persistent data folder), the scene built, then frames
-/// on the player loop with taps as a player would, printing what the game logs (and where the dog is) until game over.
+/// The host's part, as Unity would play it: the scene built, then frames on the player loop with taps as a player would,
+/// printing what the game logs (and where the dog is) until game over. Saved data stays in the stand-in's persistent
+/// data folder (beside the build output) from one run to the next, as on a device.
 /// </summary>
 static class Program
 {
     static int Main()
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "dogjump-example", Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(Application.persistentDataPath);
         GameScene.Build();
 
         Platform last = null;
