@@ -217,6 +217,36 @@ public class WindowTests
     }
 
     [Fact]
+    public void WindowHidesAndShowsThroughItsAnimations()
+    {
+        TestScene.Begin("ui-anim-window");
+        var go = UI.Rect("AnimWin");
+        go.SetActive(false);
+        var canvas = go.AddComponent<Canvas>();
+        var w = go.AddComponent<HWindowBase>();
+        w.displayType = DisplayMode.Default;
+        UI.Anim(w, Mode.Alpha, Play.PingPong, 0.1f);
+        go.SetActive(true);
+        TestScene.Frames(1);
+
+        w.Shut();
+        TestScene.Frames(2);
+        var group = go.GetComponent<CanvasGroup>();
+        Assert.True(canvas.enabled && group.alpha < 1);
+        TestScene.Frames(5);
+        Assert.False(canvas.enabled);
+        Assert.Equal(WindowStatus.Close, w.windowStatus);
+
+        w.Display();
+        Assert.True(canvas.enabled);
+        TestScene.Frames(2);
+        Assert.InRange(group.alpha, 0.1f, 0.9f);
+        TestScene.Frames(5);
+        Assert.Equal(1f, group.alpha);
+        Assert.Equal(WindowStatus.Display, w.windowStatus);
+    }
+
+    [Fact]
     public void PanelHidesAndShowsThroughItsAnimations()
     {
         TestScene.Begin("ui-anim-panel");
