@@ -167,6 +167,19 @@ public class ControlTests
         Assert.Equal(new[] { "change 0", "begin", "drag", "end" }, log.lines);
     }
 
+    [Fact]
+    public void ListViewsOfOneNameEachKeepTheirOwnRows()
+    {
+        TestScene.Begin("ui-list-one-name");
+        var shop = List("ShopList", Dir.Vertical, typeof(VerticalLayoutGroup));
+        var other = List("ShopList", Dir.Vertical, typeof(VerticalLayoutGroup));
+        GameObject row = shop.AddItem();
+        shop.RemoveItem(row);
+        Assert.NotSame(row, other.AddItem());
+        Assert.Same(row, shop.AddItem());
+        Assert.Same(shop.contentRect, row.transform.parent);
+    }
+
     [Theory]
     [InlineData(Dir.Vertical, typeof(GridLayoutGroup), 0f, 200f)]
     [InlineData(Dir.Horizontal, typeof(GridLayoutGroup), 200f, 0f)]
@@ -180,21 +193,30 @@ public class ControlTests
         Assert.Equal(new Vector2(width, height), list.contentRect.sizeDelta);
     }
 
+    // Three pages, with a dot each.
+    static UIViewPager Pager(UIViewPager.MoveDirection direction, List<int> moves, List<int> ends)
+    {
+        var pager = new GameObject("Pager").AddComponent<UIViewPager>();
+        pager.direction = direction;
+        pager.scrollView = pager.gameObject.AddComponent<ScrollRect>();
+        pager.contentRect = UI.Child<RectTransform>(pager, "Content");
+        for (int i = 0; i < 3; i++)
+            UI.Child<RectTransform>(pager.contentRect, "Page" + i);
+        pager.uiToggleRoot = Root(ToggleType.Radio, 1, 1);
+        pager.SetViewPagerEvent((page, position) => moves.Add(page), ends.Add);
+        TestScene.Frames(1);
+        return pager;
+    }
+
     [Fact]
     public void PagerSnapsMovesAndMarksItsDot()
     {
         TestScene.Begin("ui-pager");
-        var pager = new GameObject("Pager").AddComponent<UIViewPager>();
-        var scroll = pager.scrollView = pager.gameObject.AddComponent<ScrollRect>();
-        pager.contentRect = UI.Child<RectTransform>(pager, "Content");
-        for (int i = 0; i < 3; i++)
-            UI.Child<RectTransform>(pager.contentRect, "Page" + i);
-        var root = pager.uiToggleRoot = Root(ToggleType.Radio, 1, 1);
         var moves = new List<int>();
         var ends = new List<int>();
-        pager.SetViewPagerEvent((page, position) => moves.Add(page), ends.Add);
-        TestScene.Frames(1);
-        var dots = root.m_Toggles;
+        var pager = Pager(UIViewPager.MoveDirection.Horizontal, moves, ends);
+        var scroll = pager.scrollView;
+        var dots = pager.uiToggleRoot.m_Toggles;
         Assert.Equal(new[] { 0, 0.5f, 1 }, pager.points);
 
         scroll.horizontalNormalizedPosition = 0.4f;
@@ -205,10 +227,40 @@ public class ControlTests
         Assert.Equal(0.5f, scroll.horizontalNormalizedPosition);
         Assert.True(dots[1].isOn);
 
+        pager.moveSpeed = 50; // reaches the page in one step
         dots[2].OnPointerClick(null);
         TestScene.Frames(80);
         Assert.Equal(1f, scroll.horizontalNormalizedPosition);
         Assert.Equal(new[] { 1, 2 }, ends);
+        Assert.True(dots[2].isOn);
+    }
+
+    [Fact]
+    public void VerticalPagerCountsItsPagesFromTheTop()
+    {
+        TestScene.Begin("ui-pager-vertical");
+        var moves = new List<int>();
+        var ends = new List<int>();
+        var pager = Pager(UIViewPager.MoveDirection.Vertical, moves, ends);
+        var scroll = pager.scrollView;
+        var dots = pager.uiToggleRoot.m_Toggles;
+        Assert.Equal(1f, scroll.verticalNormalizedPosition);
+
+        pager.Move(2);
+        TestScene.Frames(80);
+        Assert.Equal(0f, scroll.verticalNormalizedPosition);
+        Assert.Equal(new[] { 2 }, ends);
+        Assert.True(dots[2].isOn);
+
+        scroll.verticalNormalizedPosition = 0.9f; // dragged near the top
+        pager.OnDrag(null);
+        Assert.Equal(0, moves.Last());
+        pager.damping = 0.5f; // from page 2 at the bottom, the drag up is damped to the middle
+        pager.OnEndDrag(null);
+        TestScene.Frames(80);
+        Assert.Equal(0.5f, scroll.verticalNormalizedPosition);
+        Assert.Equal(new[] { 2, 1 }, ends);
+        Assert.True(dots[1].isOn);
     }
 
     [Fact]

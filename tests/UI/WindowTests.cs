@@ -280,4 +280,33 @@ public class WindowTests
         Assert.Equal(1f, rect.localScale.x);
         Assert.Equal(1f, group.alpha);
     }
+
+    [Fact]
+    public void PanelWithEndPlayOrStartPlayAnimationsStillShowsAndCloses()
+    {
+        TestScene.Begin("ui-anim-play-modes");
+        var w = UI.Window("W", DisplayMode.Local);
+        var end = UI.Panel(w, "End", PanelType.Default); // plays on closing only
+        UI.Anim(end, Mode.Scale, Play.EndPlay, 0.05f).startSize = Vector2.one;
+        UI.Anim(end, Mode.Alpha, Play.EndPlay, 0.1f);
+        var move = UI.Panel(w, "Move", PanelType.Default); // plays on showing only
+        UI.Anim(move, Mode.Move, Play.StartPlay, 0.1f);
+        var scale = UI.Panel(w, "Scale", PanelType.Default);
+        UI.Anim(scale, Mode.Scale, Play.StartPlay, 0.1f);
+        TestScene.Frames(1);
+
+        foreach (var p in new[] { end, move, scale })
+            p.Shut();
+        TestScene.Frames(10);
+        foreach (var p in new[] { end, move, scale })
+        {
+            Assert.False(UI.On(p));
+            Assert.Equal(PanelStatus.Close, p.panelStatus);
+        }
+
+        end.Display();
+        Assert.Equal(PanelStatus.Show, end.panelStatus);
+        Assert.Equal(1f, end.transform.localScale.x);
+        Assert.Equal(1f, end.GetComponent<CanvasGroup>().alpha);
+    }
 }

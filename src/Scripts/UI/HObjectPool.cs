@@ -47,16 +47,12 @@ public class HObjectPool<T>
 }
 
 /// <summary>
-/// 按名字管理对象池
+/// 创建对象池，每个调用者持有自己的池
 /// </summary>
 public class BerryObjectPool
 {
-    static Dictionary<string, object> pools = new Dictionary<string, object>();
-
     public static HObjectPool<T> CreateObjectPool<T>(string name)
     {
-        if (!pools.ContainsKey(name))
-            pools.Add(name, new HObjectPool<T>());
-        return (HObjectPool<T>)pools[name];
+        return new HObjectPool<T>();
     }
 }

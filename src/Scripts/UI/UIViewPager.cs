@@ -153,7 +153,7 @@ public class UIViewPager : MonoBehaviour, IDragHandler, IEndDragHandler
             }
             else
             {
-                float current = points[currentIndex];
+                float current = points[points.Count - currentIndex - 1];
                 float target = scrollView.verticalNormalizedPosition > current
                     ? scrollView.verticalNormalizedPosition * (1 - damping)
                     : scrollView.verticalNormalizedPosition * (1 + damping);
@@ -192,11 +192,11 @@ public class UIViewPager : MonoBehaviour, IDragHandler, IEndDragHandler
         float currentTime = Time.time;
         while (scrollView.horizontalNormalizedPosition != target)
         {
+            scrollView.horizontalNormalizedPosition = Mathf.Lerp(current, target, (Time.time - currentTime) * moveSpeed);
+
             int index = 0;
             float dis = HUIUtils.LimitDistence(scrollView.horizontalNormalizedPosition, points.ToArray());
             index = points.IndexOf(dis);
-
-            scrollView.horizontalNormalizedPosition = Mathf.Lerp(current, target, (Time.time - currentTime) * moveSpeed);
             if (onPageMove != null)
             {
                 onPageMove(index, new Position(scrollView.horizontalNormalizedPosition, scrollView.verticalNormalizedPosition));
@@ -226,8 +226,8 @@ public class UIViewPager : MonoBehaviour, IDragHandler, IEndDragHandler
             scrollView.verticalNormalizedPosition = Mathf.Lerp(current, target, (Time.time - currentTime) * moveSpeed);
 
             int index = 0;
-            float dis = HUIUtils.LimitDistence(scrollView.horizontalNormalizedPosition, points.ToArray());
-            index = points.IndexOf(dis);
+            float dis = HUIUtils.LimitDistence(scrollView.verticalNormalizedPosition, points.ToArray());
+            index = points.Count - points.IndexOf(dis) - 1;
             OnPageMove(index, new Position(scrollView.horizontalNormalizedPosition, scrollView.verticalNormalizedPosition));
 
             if (Math.Abs(scrollView.verticalNormalizedPosition - target) < 0.003f)
@@ -255,7 +255,7 @@ public class UIViewPager : MonoBehaviour, IDragHandler, IEndDragHandler
         else
         {
             float dis = HUIUtils.LimitDistence(scrollView.verticalNormalizedPosition, points.ToArray());
-            index = points.IndexOf(dis);
+            index = points.Count - points.IndexOf(dis) - 1;
         }
 
         if (onPageMove != null)

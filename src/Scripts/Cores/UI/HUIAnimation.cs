@@ -247,6 +247,7 @@ public class UIAnimation : MonoBehaviour
 			}
 			else if (playMode == PlayMode.StartPlay)  //用做生成时动画
 			{
+				ExecuteAction(action);
 				return;
 			}
 
@@ -282,6 +283,7 @@ public class UIAnimation : MonoBehaviour
 		{
 			if (playMode == PlayMode.EndPlay)
 			{
+				targetRect.localScale = startSize;
 				ExecuteAction(action);
 				return;
 			}
@@ -318,6 +320,7 @@ public class UIAnimation : MonoBehaviour
 			}
 			else if (playMode == PlayMode.StartPlay)  //用做生成时动画
 			{
+				ExecuteAction(action);
 				return;
 			}
 
@@ -357,6 +360,8 @@ public class UIAnimation : MonoBehaviour
 		{
 			if (playMode == PlayMode.EndPlay)
 			{
+				canvasGroup.alpha = 1;
+				ExecuteAction(action);
 				return;
 			}
 
