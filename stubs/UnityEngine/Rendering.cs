@@ -23,7 +23,6 @@ namespace UnityEngine
 
     public sealed class SpriteRenderer : Component
     {
-        public Sprite sprite;
         public Color color = Color.white;
         [NonSerialized] public Material material = new Material();
     }

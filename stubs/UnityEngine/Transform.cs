@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public enum Space
     {
-        World = 0,
         Self = 1,
     }
 
@@ -19,7 +18,7 @@ namespace UnityEngine
         Transform m_Parent;
         internal List<Transform> children = new List<Transform>();
 
-        public Transform parent { get { return m_Parent; } set { SetParent(value); } }
+        public Transform parent { get { return m_Parent; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.children.IndexOf(this); }
@@ -94,7 +93,6 @@ namespace UnityEngine
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
-            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
         }
 
         internal Vector3 TransformPoint(Vector3 position)
@@ -109,10 +107,10 @@ namespace UnityEngine
             return new Vector3(p.x / m_LocalScale.x, p.y / m_LocalScale.y, p.z / m_LocalScale.z);
         }
 
-        // Self: along the object's own axes (rotation only, as Unity's); World: as given.
+        // Self: along the object's own axes (rotation only, as Unity's).
         public void Translate(Vector3 translation, Space relativeTo = Space.Self)
         {
-            position += relativeTo == Space.World ? translation : rotation * translation;
+            position += rotation * translation;
         }
     }
 

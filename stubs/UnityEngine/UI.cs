@@ -120,7 +120,7 @@ namespace UnityEngine.UI
             }
         }
 
-        // As Unity's: only on a change; in a group that allows no switch-off the last one stays on, and turning
+        // As Unity's: only on a change; in a group the last one stays on, and turning
         // one on turns the others off.
         public bool isOn
         {
@@ -129,7 +129,7 @@ namespace UnityEngine.UI
             {
                 if (m_IsOn == value) return;
                 m_IsOn = value;
-                if (m_Group != null && isActiveAndEnabled && (m_IsOn || !m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+                if (m_Group != null && isActiveAndEnabled && (m_IsOn || !m_Group.AnyTogglesOn()))
                 {
                     m_IsOn = true;
                     m_Group.NotifyToggleOn(this);
@@ -146,7 +146,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        public bool allowSwitchOff;
         internal readonly List<Toggle> toggles = new List<Toggle>();
 
         internal bool AnyTogglesOn() { return toggles.Exists(t => t.isOn); }

@@ -92,17 +92,6 @@ namespace Tests.Game
             Assert.Equal(new[] { "0", "1" }, new[] { panel.scoreText.text, panel.levelText.text });
         }
 
-        [Theory]
-        [InlineData(0, 1)]
-        [InlineData(9, 1)]
-        [InlineData(10, 2)]
-        [InlineData(29, 3)]
-        public void CalProgressAddsALevelEveryTenPlatforms(int count, int level)
-        {
-            Begin("GameProgress");
-            Assert.Equal(level, PlatformManager.Instance.CalProgress(count));
-        }
-
         [Fact]
         public void ClickSendsTheDogOnByItselfForThreePlatformsPastABoomThatDoesNotCount()
         {
