@@ -194,8 +194,10 @@ public class ControlTests
     }
 
     // Three pages, with a dot each.
-    static UIViewPager Pager(UIViewPager.MoveDirection direction, List<int> moves, List<int> ends)
+    static UIViewPager Pager(UIViewPager.MoveDirection direction, out List<int> moves, out List<int> ends)
     {
+        var moved = moves = new List<int>();
+        ends = new List<int>();
         var pager = new GameObject("Pager").AddComponent<UIViewPager>();
         pager.direction = direction;
         pager.scrollView = pager.gameObject.AddComponent<ScrollRect>();
@@ -203,7 +205,7 @@ public class ControlTests
         for (int i = 0; i < 3; i++)
             UI.Child<RectTransform>(pager.contentRect, "Page" + i);
         pager.uiToggleRoot = Root(ToggleType.Radio, 1, 1);
-        pager.SetViewPagerEvent((page, position) => moves.Add(page), ends.Add);
+        pager.SetViewPagerEvent((page, position) => moved.Add(page), ends.Add);
         TestScene.Frames(1);
         return pager;
     }
@@ -212,9 +214,7 @@ public class ControlTests
     public void PagerSnapsMovesAndMarksItsDot()
     {
         TestScene.Begin("ui-pager");
-        var moves = new List<int>();
-        var ends = new List<int>();
-        var pager = Pager(UIViewPager.MoveDirection.Horizontal, moves, ends);
+        var pager = Pager(UIViewPager.MoveDirection.Horizontal, out var moves, out var ends);
         var scroll = pager.scrollView;
         var dots = pager.uiToggleRoot.m_Toggles;
         Assert.Equal(new[] { 0, 0.5f, 1 }, pager.points);
@@ -239,9 +239,7 @@ public class ControlTests
     public void VerticalPagerCountsItsPagesFromTheTop()
     {
         TestScene.Begin("ui-pager-vertical");
-        var moves = new List<int>();
-        var ends = new List<int>();
-        var pager = Pager(UIViewPager.MoveDirection.Vertical, moves, ends);
+        var pager = Pager(UIViewPager.MoveDirection.Vertical, out var moves, out var ends);
         var scroll = pager.scrollView;
         var dots = pager.uiToggleRoot.m_Toggles;
         Assert.Equal(1f, scroll.verticalNormalizedPosition);
