@@ -27,6 +27,10 @@ namespace Tests.Data
             Assert.Equal("one\ntwo\n", text.ReadFile());
             Assert.Equal("one\ntwo\n", fio.GetFileContent("t.txt"));
             Assert.Equal("one\ntwo", fio.ReadFileios("t.txt"));
+            var fresh = new FileIO(dir + "n.txt");
+            fresh.SaveFile("one\n\nthree");
+            Assert.Equal("one\n\nthree\n", fresh.ReadFile());
+            Assert.Equal("one\n\nthree\n", fio.GetFileContent("n.txt"));
 
             Directory.CreateDirectory(dir + "sub/deep");
             File.WriteAllText(dir + "sub/deep/x.txt", "");

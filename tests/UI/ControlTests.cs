@@ -133,6 +133,10 @@ public class ControlTests
         foreach (int i in new[] { 0, 1, 2 })
             root.m_Toggles[i].OnPointerClick(null);
         Assert.Equal(new[] { 0, 1 }, root.GetSelectIndexs());
+        // unticking the last one, or ticking past the most, is undone each time
+        foreach (int i in new[] { 1, 0, 2, 1 })
+            root.m_Toggles[i].OnPointerClick(null);
+        Assert.Equal(new[] { 0, 2 }, root.GetSelectIndexs());
     }
 
     [Fact]

@@ -30,6 +30,7 @@ class LogWindow : HWindowBase
 {
     public Log log = new();
     protected override void Awake() { SetOnWindowEventListener(log); base.Awake(); }
+    protected override void OnWindowEnable() { base.OnWindowEnable(); log.lines.Add("data " + data); }
 }
 
 class PanelA : UIPanel { }
@@ -111,7 +112,7 @@ public class WindowTests
         Assert.Same(a, M.PeekWindow());
         M.InitWindowData(saved);
         Assert.Same(b, M.PeekWindow());
-        Assert.Equal(new[] { "disable", "create", "enable", "refresh", "disable" }, b.log.lines);
+        Assert.Equal(new[] { "disable", "create", "enable", "data 7", "refresh", "disable" }, b.log.lines);
     
         M.ClearAllWindow();
         Assert.True(a == null);
@@ -131,6 +132,7 @@ public class WindowTests
         var a = UI.Window("A", mode);
         Assert.Equal(closesBelow ? WindowStatus.Close : WindowStatus.Display, c.windowStatus);
         var b = UI.Window("B", DisplayMode.Default);
+        M.PopWindow(UI.Window("Stray", mode, WindowType.DefaultBlank)); // not on the stack: nothing changes
         a.Shut();
         Assert.Equal(closesAbove ? WindowStatus.Close : WindowStatus.Display, b.windowStatus);
         Assert.Equal((closesBelow ? 0 : 1) + (closesAbove ? 0 : 1), M.GetActiveWindowCount());
@@ -171,8 +173,11 @@ public class WindowTests
 
         var log = new Log();
         shut.SetPanelListener(log);
+        object seen = null;
+        shut.onPanelDisplay.AddListener(() => seen = shut.data);
         w.OpenPanel("Shut", "d");
         Assert.Equal("d", shut.data);
+        Assert.Equal("d", seen);
         Assert.Equal(1, shut.transform.GetSiblingIndex());
         w.DoRefresh();
         w.Finish();
@@ -308,5 +313,24 @@ public class WindowTests
         Assert.Equal(PanelStatus.Show, end.panelStatus);
         Assert.Equal(1f, end.transform.localScale.x);
         Assert.Equal(1f, end.GetComponent<CanvasGroup>().alpha);
+    }
+
+    [Fact]
+    public void StopEndsARunningAnimationAtItsStart()
+    {
+        TestScene.Begin("ui-anim-stop");
+        var rect = UI.Rect("Moving").GetComponent<RectTransform>();
+        var button = UI.Child<UnityEngine.UI.Button>(rect, "Button");
+        var anim = UI.Anim(rect, Mode.Move, Play.PingPong, 0.1f);
+        anim.endPos = new Vector3(100, 0, 0);
+        bool ended = false;
+        anim.Play(() => ended = true, 1);
+        TestScene.Frames(2);
+        Assert.False(button.enabled);
+        anim.Stop();
+        TestScene.Frames(10);
+        Assert.False(ended);
+        Assert.Equal(0f, rect.anchoredPosition.x);
+        Assert.True(button.enabled);
     }
 }

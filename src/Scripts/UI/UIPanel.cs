@@ -63,13 +63,12 @@ public class UIPanel : HUIWidget
     /// </summary>
     public virtual void Display(object data)
     {
+        this.data = data;
         Display();
         if (uipanelListener != null)
         {
             uipanelListener.OnPanelDisplay(data);
         }
-
-        this.data = data;
     }
 
 

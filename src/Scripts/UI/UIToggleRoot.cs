@@ -159,7 +159,7 @@ public class UIToggleRoot : MonoBehaviour
     /// <param name="toggle"></param>
     public void OnToggleClickEvent(HUIToggle toggle)
     {
-        if (lastSelectIndex != GetSelectIndex())
+        if (lastSelectIndex != GetSelectIndex() || GetSelectCount() < minSelect || GetSelectCount() > maxSelect)
         {
             lastSelectIndex = GetSelectIndex();
         }

@@ -486,8 +486,8 @@ public class HWindowBase : MonoBehaviour, IUISubject {
     /// </summary> 
     public virtual void Display(object data)
     {
-        Display();
         this.data = data;
+        Display();
     }
 
     /// <summary>

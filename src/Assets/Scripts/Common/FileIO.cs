@@ -157,7 +157,7 @@ public class FileIO
 			while (true)
 			{
 				line = sr.ReadLine();
-				if (!string.IsNullOrEmpty(line))
+				if (line != null)
 				{
 					result.Append(line + "\n");
 				}
@@ -198,7 +198,7 @@ public class FileIO
             while (true)
             {
                 line = sr.ReadLine();
-                if (!string.IsNullOrEmpty(line))
+                if (line != null)
                 {
                     result.Append(line + "\n");
                 }
@@ -218,7 +218,7 @@ public class FileIO
     /// <param name="data">Data.</param>
     public void SaveFile(string data)
     {
-        FileStream fs = new FileStream(filePath, FileMode.Truncate);
+        FileStream fs = new FileStream(filePath, FileMode.Create);
         StreamWriter sw = new StreamWriter(fs);
         sw.Write(data);
         sw.Flush();

@@ -238,12 +238,9 @@ public class HWindowManager
     {
         Stack<HWindowBase> tempStack = new  Stack<HWindowBase>();
         Queue < HWindowBase > tempQueue = new Queue<HWindowBase>();
-        if (DataMap[SceneManager.GetActiveScene().name].windowStack.Count == 0)
+        if (!DataMap[SceneManager.GetActiveScene().name].windowStack.Contains(window))
         {
-            if (!DataMap[SceneManager.GetActiveScene().name].windowStack.Contains(window))
-            {
-                return;
-            }
+            return;
         }
         switch (window.displayType)
         {

@@ -91,6 +91,8 @@ public class UIAnimation : MonoBehaviour
 		{
 			return;
 		}
+		StopAllCoroutines();
+		RecovUIEvent();
 		switch (animationMode)
 		{
 			case AnimatonMode.Nothing:
