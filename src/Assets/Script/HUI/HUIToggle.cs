@@ -33,7 +33,7 @@ public class HUIToggle : Toggle {
             checkMarkChilds.Add(graphic.transform.GetChild(i).gameObject);
         }
         if (isOn && uiAnimation != null)
-            uiAnimation.Play(null, 1);
+            uiAnimation.Play(null, AnimationStatus.Shut);
     }
     #region 监听事件
     public override void OnPointerClick(PointerEventData eventData)
@@ -81,12 +81,12 @@ public class HUIToggle : Toggle {
             if (value == true)
             {
                 currentValueStatus = 1;
-                uiAnimation.Play(null, 1);
+                uiAnimation.Play(null, AnimationStatus.Shut);
             }
             else
             {
                 currentValueStatus = 0;
-                uiAnimation.Play(null, 0);
+                uiAnimation.Play(null, AnimationStatus.Show);
             }
 
         }

@@ -470,7 +470,7 @@ public class HWindowBase : MonoBehaviour, IUISubject {
         {
             isAnimPlay = true;
             Show();
-            animationPlayer.PlayUIAnimation(Show, 0);
+            animationPlayer.PlayUIAnimation(Show, AnimationStatus.Show);
         }
         else
         {
@@ -500,7 +500,7 @@ public class HWindowBase : MonoBehaviour, IUISubject {
         if ((uiAnimation != null) && (uiAnimation.Length > 0) && canvas.enabled)
         {
             isAnimPlay = true;
-            animationPlayer.PlayUIAnimation(Close, 1);
+            animationPlayer.PlayUIAnimation(Close, AnimationStatus.Shut);
         }
         else
         {

@@ -129,21 +129,21 @@ public class UIAnimation : MonoBehaviour
 			case AnimatonMode.Nothing:
 				break;
 			case AnimatonMode.Move:
-				if (mode == 0)
+				if (mode == AnimationStatus.Show)
 				{
 					targetRect.anchoredPosition3D = endPos;
 				}
-				else if (mode == 1)
+				else if (mode == AnimationStatus.Shut)
 				{
 					targetRect.anchoredPosition3D = startPos;
 				}
 				break;
 			case AnimatonMode.Scale:
-				if (mode == 0)
+				if (mode == AnimationStatus.Show)
 				{
 					targetRect.localScale = endSize;
 				}
-				else if (mode == 1)
+				else if (mode == AnimationStatus.Shut)
 				{
 					targetRect.localScale = startSize;
 				}
@@ -207,7 +207,7 @@ public class UIAnimation : MonoBehaviour
     private void Move(Action action, int mode, bool isEditor=false)
 	{
 		ClearUIEvent();
-		if (mode == 0)//出现
+		if (mode == AnimationStatus.Show)//出现
 		{
 			//结束播放
 			if (playMode == PlayMode.EndPlay)
@@ -240,7 +240,7 @@ public class UIAnimation : MonoBehaviour
 				ExecuteCoroutine(mode);
 			}
 		}
-		else if (mode == 1)//消失
+		else if (mode == AnimationStatus.Shut)//消失
 		{
 			if (playMode == PlayMode.Once)
 			{
@@ -281,7 +281,7 @@ public class UIAnimation : MonoBehaviour
 	private void Scale(Action action, int mode, bool isEditor=false)
 	{
 		ClearUIEvent();
-		if (mode == 0)//出现
+		if (mode == AnimationStatus.Show)//出现
 		{
 			if (playMode == PlayMode.EndPlay)
 			{
@@ -313,7 +313,7 @@ public class UIAnimation : MonoBehaviour
 				ExecuteCoroutine(mode);
 			}
 		}
-		else if (mode == 1)//消失
+		else if (mode == AnimationStatus.Shut)//消失
 		{
 			if (playMode == PlayMode.Once)
 			{
@@ -358,7 +358,7 @@ public class UIAnimation : MonoBehaviour
 		{
 			canvasGroup = targetRect.gameObject.AddComponent<CanvasGroup>();
 		}
-		if (mode == 0)//出现
+		if (mode == AnimationStatus.Show)//出现
 		{
 			if (playMode == PlayMode.EndPlay)
 			{
@@ -389,7 +389,7 @@ public class UIAnimation : MonoBehaviour
 				ExecuteCoroutine(mode);
 			}
 		}
-		else if (mode == 1)//消失
+		else if (mode == AnimationStatus.Shut)//消失
 		{
 			if (playMode == PlayMode.Once || playMode == PlayMode.StartPlay)
 			{
