@@ -194,9 +194,8 @@ public class UIViewPager : MonoBehaviour, IDragHandler, IEndDragHandler
         {
             scrollView.horizontalNormalizedPosition = Mathf.Lerp(current, target, (Time.time - currentTime) * moveSpeed);
 
-            int index = 0;
             float dis = HUIUtils.LimitDistence(scrollView.horizontalNormalizedPosition, points.ToArray());
-            index = points.IndexOf(dis);
+            int index = points.IndexOf(dis);
             if (onPageMove != null)
             {
                 onPageMove(index, new Position(scrollView.horizontalNormalizedPosition, scrollView.verticalNormalizedPosition));
@@ -225,9 +224,8 @@ public class UIViewPager : MonoBehaviour, IDragHandler, IEndDragHandler
         {
             scrollView.verticalNormalizedPosition = Mathf.Lerp(current, target, (Time.time - currentTime) * moveSpeed);
 
-            int index = 0;
             float dis = HUIUtils.LimitDistence(scrollView.verticalNormalizedPosition, points.ToArray());
-            index = points.Count - points.IndexOf(dis) - 1;
+            int index = points.Count - points.IndexOf(dis) - 1;
             OnPageMove(index, new Position(scrollView.horizontalNormalizedPosition, scrollView.verticalNormalizedPosition));
 
             if (Math.Abs(scrollView.verticalNormalizedPosition - target) < 0.003f)

@@ -187,7 +187,7 @@ public class HUIButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
 		#region 如果点击状态下  则执行进入方法
 		if (Input.GetMouseButton(0))
 		{
-			if ((int)triggerType == 0)
+			if (triggerType == TriggerType.SlideIn)
 			{
 				isStay = true;
 				isPress = true;

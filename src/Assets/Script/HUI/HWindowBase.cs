@@ -122,7 +122,7 @@ public class HWindowBase : MonoBehaviour, IUISubject {
             return;
         //如果panel的状态为close 则不倒退方法  保持栈稳定
         if (panel.panelStatus == PanelStatus.Close)
-            return; ;
+            return;
         switch (panel.panelType)
         {
             case PanelType.Base:
@@ -266,8 +266,7 @@ public class HWindowBase : MonoBehaviour, IUISubject {
     /// </summary>
     public T GetChildPanel<T>()
     {
-        System.Type t = typeof(T);
-        return (T)(object)childPanel[t.Name];
+        return (T)(object)childPanel[typeof(T).Name];
     }
 
 
@@ -281,7 +280,7 @@ public class HWindowBase : MonoBehaviour, IUISubject {
     {
         canvas = GetComponent<Canvas>();
         uiAnimation = GetComponents<UIAnimation>();
-        animationPlayer.InitAnimations(uiAnimation.ToList<UIAnimation>());
+        animationPlayer.InitAnimations(uiAnimation.ToList());
 
         SetDepth(0);
 
@@ -412,7 +411,7 @@ public class HWindowBase : MonoBehaviour, IUISubject {
 
         if (GetComponent<Canvas>() != null)
         {
-            GetComponent<Canvas>().enabled = (true);
+            GetComponent<Canvas>().enabled = true;
         }
         else
         {
@@ -433,7 +432,7 @@ public class HWindowBase : MonoBehaviour, IUISubject {
     {
         if (GetComponent<Canvas>() != null)
         {
-            GetComponent<Canvas>().enabled = (false);
+            GetComponent<Canvas>().enabled = false;
         }
         else
         {
@@ -452,7 +451,7 @@ public class HWindowBase : MonoBehaviour, IUISubject {
     public void HideWindow()
     {
         if (GetComponent<Canvas>() != null)
-            GetComponent<Canvas>().enabled = (false);
+            GetComponent<Canvas>().enabled = false;
     }
 
     /// <summary>

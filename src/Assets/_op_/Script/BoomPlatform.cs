@@ -24,7 +24,7 @@ public class BoomPlatform : Platform
         SpriteRenderer[] rens = GetComponents<SpriteRenderer>();
         foreach (SpriteRenderer item in rens)
         {
-            item.color = new Color(1, 1, 1, 1);
+            item.color = Color.white;
         }
     }
     protected override void OnPlayerEnter()

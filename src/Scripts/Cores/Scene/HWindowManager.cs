@@ -148,9 +148,7 @@ public class HWindowManager
     }
     public T GetWindow<T>()
     {
-        Type t = typeof(T);
-        HWindowBase window = GetWindow(t.Name);
-        return (T)(object)window;
+        return (T)(object)GetWindow(typeof(T).Name);
     }
     // 添加方法，判断是否含有这个Winodw
     public bool HasWindow(string name) 
