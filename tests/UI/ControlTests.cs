@@ -73,8 +73,8 @@ public class ControlTests
         TestScene.Frames(2);
         btn.OnPointerUp(null);
         TestScene.Frames(2);
-        // each click while pressed ends with an up too
-        Assert.Equal(new[] { "down", "up", "click", "up", "click", "up" }, log);
+        // a click each frame while pressed, and one up when released
+        Assert.Equal(new[] { "down", "click", "click", "up" }, log);
         Assert.Equal(Color.white, image.color);
         Assert.Same(normal, image.sprite);
 

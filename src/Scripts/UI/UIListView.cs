@@ -51,10 +51,12 @@ public class UIListView : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDr
     // Ceshi
     void Update()
     {
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.K))
         {
             AddItem();
         }
+#endif
     }
 
     private void Awake()
@@ -160,6 +162,7 @@ public class UIListView : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDr
 
         if (itemObj.layer != LayerMask.NameToLayer("UI"))
         {
+            Destroy(itemObj);
             return null;
         }
 
@@ -265,7 +268,7 @@ public class UIListView : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDr
                 {
                     contentRect.sizeDelta = new Vector2(contentRect.sizeDelta.x, contentHeight);
 
-                    contentRect.anchoredPosition += sort * new Vector2(0, height + verticalLayout.spacing);
+                    contentRect.anchoredPosition += sort * new Vector2(0, height);
                 }
             }
         }
@@ -340,7 +343,7 @@ public class UIListView : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDr
             var cellSize = gridLayout.cellSize;
             var row = 1 + (items.Count - 1) / ArrayCount;
 
-            if (contentRect.sizeDelta.y < row * (cellSize.y + gridLayout.spacing.y))
+            if (contentRect.sizeDelta.y > defaultSize.y && contentRect.sizeDelta.y > row * (cellSize.y + gridLayout.spacing.y))
             {
                 contentRect.sizeDelta = new Vector2(contentRect.sizeDelta.x, row * (cellSize.y + gridLayout.spacing.y));
 
@@ -416,7 +419,7 @@ public class UIListView : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDr
     void InitItem(RectTransform itemRect)
     {
         itemRect.transform.SetParent(contentRect.transform);
-        itemRect.transform.localScale = Vector2.one;
+        itemRect.transform.localScale = Vector3.one;
         itemRect.transform.localPosition = new Vector3(itemRect.transform.localPosition.x, itemRect.transform.localPosition.y, 0);
     }
 

@@ -96,7 +96,7 @@ public class HUIButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
 	public void OnPointerClick()
 	{
 
-		if (isPress)
+		if (!isPress)
 		{
 			if (onHButtonUp != null)
 			{
@@ -213,11 +213,11 @@ public class HUIButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
 	{
 
 		isStay = false;
-		isPress = false;
-		if (onHButtonUp != null)
+		if (isPress && onHButtonUp != null)
 		{
 			onHButtonUp();
 		}
+		isPress = false;
 
         if (isShowTriggerEffect)
             targetSprite.color = normalColor;

@@ -465,10 +465,13 @@ public class HWindowBase : MonoBehaviour, IUISubject {
             return;
 
         HWindowManager.Instance.PushWindow(this);
-        if ((uiAnimation != null) && (uiAnimation.Length > 0) && !canvas.enabled)
+        if ((uiAnimation != null) && (uiAnimation.Length > 0) && !(canvas != null ? canvas.enabled : gameObject.activeSelf))
         {
             isAnimPlay = true;
-            Show();
+            if (canvas != null)
+                canvas.enabled = true;
+            else
+                gameObject.SetActive(true);
             animationPlayer.PlayUIAnimation(Show, AnimationStatus.Show);
         }
         else
@@ -496,7 +499,7 @@ public class HWindowBase : MonoBehaviour, IUISubject {
     {
         if (isAnimPlay || windowStatus == WindowStatus.Close)
             return;
-        if ((uiAnimation != null) && (uiAnimation.Length > 0) && canvas.enabled)
+        if ((uiAnimation != null) && (uiAnimation.Length > 0) && (canvas != null ? canvas.enabled : gameObject.activeSelf))
         {
             isAnimPlay = true;
             animationPlayer.PlayUIAnimation(Close, AnimationStatus.Shut);

@@ -108,7 +108,7 @@ public class FileIO
         List<String> list = new List<string>();
         for (int i = 0;i < fs.Length;i++)
         {
-            if (fs[i].Name.Substring(fs[i].Name.Length - 4, 4) != "meta")
+            if (!fs[i].Name.EndsWith("meta"))
             {
                 list.Add(fs[i].Name);
             }

@@ -77,7 +77,7 @@ public class UIAnimation : MonoBehaviour
 				Scale(action, mode, isEditor);
 				break;
 			case AnimatonMode.Alpha:
-				Alpha(action, mode, false);
+				Alpha(action, mode, isEditor);
 				break;
 			default:
 				break;
@@ -153,7 +153,7 @@ public class UIAnimation : MonoBehaviour
 					CanvasGroup cg = targetRect.GetComponent<CanvasGroup>();
 					if (cg != null)
 					{
-						cg.alpha = targetAplha;
+						cg.alpha = mode == AnimationStatus.Show ? targetAplha : 1;
 					}
 				}
 				break;

@@ -169,11 +169,10 @@ public class DataManager
         {
             lastLevel = level;
             SDKManager.Instance.CheckLevelAchievement(level);
-        }
-        if (lastLevel % 2 == 0)
-        {
-            
-            GameController.Instance.ChangeBackground(5);
+            if (lastLevel % 2 == 0)
+            {
+                GameController.Instance.ChangeBackground(5);
+            }
         }
         this.level = level;
         HWindowManager.Instance.GetWindow("Canvas_Controller").GetChildPanel<UIPanelGame>().SetLevel(level);
